@@ -66,6 +66,8 @@ public class Target :MonoBehaviour
 
 	private void TargetLost()
 	{
+		// Marked hit so that a further fixed step before Destroy takes effect counts no second strike.
+		isHit = true;
 		Destroy(this.gameObject);
 		whiteFlash.Flash();
 		guiScore.strikes ++;
