@@ -51,7 +51,7 @@ public class Background : MonoBehaviour {
 			// camera.
 			Vector3 objectPos = camera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, camera.nearClipPlane + 1f));
 
-			GameObject newMissMark = Instantiate(missMark, objectPos, Quaternion.identity) as GameObject;
+			Instantiate(missMark, objectPos, Quaternion.identity);
 			sound.PlayMiss();			
 
 		}
