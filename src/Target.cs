@@ -20,9 +20,9 @@ public class Target :MonoBehaviour
 	{
 		spawnTime = Time.time;
 		isExpanding = true;
-		guiScore = (GUIScore)FindObjectOfType(typeof(GUIScore));
-		sound = (MainSound)FindObjectOfType(typeof(MainSound));
-		whiteFlash = (WhiteFlash)FindObjectOfType(typeof(WhiteFlash));
+		guiScore = FindObjectOfType<GUIScore>();
+		sound = FindObjectOfType<MainSound>();
+		whiteFlash = FindObjectOfType<WhiteFlash>();
 	}
 
 	private void FixedUpdate()

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: objects and components, with only the members the game's scripts call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,10 +22,6 @@ namespace UnityEngine {
 
 		public static T FindObjectOfType<T>() where T : Component {
 			return FindObjectsOfType<T>().FirstOrDefault();
-		}
-
-		public static Object FindObjectOfType(Type type) {
-			return Engine.objects.SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Component {
